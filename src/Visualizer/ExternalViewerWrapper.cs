@@ -3,7 +3,6 @@ using Proxy.Net.WPF.Internal;
 using Visualizer.Tools;
 using System;
 using Welletec.Pilot.XpsRender.External;
-using Logger = Visualizer.Tools.Logger;
 using Proxy.Net.CrossPlatform;
 
 

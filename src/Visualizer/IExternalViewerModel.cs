@@ -9,7 +9,6 @@ using Welletec.Pilot.XpsRender.Signatures;
 using Welletec.Pilot.XpsRender.Viewer;
 using Visualizer.Tools;
 using IUser = Visualizer.Tools.IUser;
-using Logger = Welletec.Pilot.XpsRender.Logger;
 
 
 namespace Visualizer

@@ -38,7 +38,7 @@ namespace Visualizer
 
         protected virtual void CancelSaveFile()
         {
-            _loodsman.FinishSaveFile();
+            _loodsman.CancelSaveFile();
         }
 
         protected virtual void FinishSignaturesSaving()
@@ -77,9 +77,8 @@ namespace Visualizer
                 }
                 catch (System.Exception)
                 {
-                    // Cancellation goes straight to the loodsman object, not to the overridable
-                    // CancelSaveFile.
-                    _loodsman.CancelSaveFile();
+                    // Cancels the session that StartSaveFile opened.
+                    CancelSaveFile();
                     throw;
                 }
             }
@@ -107,7 +106,7 @@ namespace Visualizer
                 }
                 catch(System.Exception)
                 {
-                    _loodsman.CancelSaveFile();
+                    CancelSaveFile();
                     throw;
                 }
             }  

@@ -9,7 +9,6 @@ using Welletec.Pilot.XpsRender.Signatures;
 using Proxy.Net;
 using Proxy.Net.CrossPlatform;
 using Visualizer.Tools;
-using Logger = Welletec.Pilot.XpsRender.Logger;
 
 namespace Visualizer
 {

@@ -156,7 +156,7 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         public void InitModel(AnnotationHandler annotationHandler, SignatureHandler signatureHandler, PrintManager printManager, PrinterDialogFactory printerDialogFactory, Dispatcher dispatcher)
         {
             XpsPreviewModel = new ComparableXpsPreviewModel(annotationHandler, signatureHandler, printManager, printerDialogFactory, this, _compareManagerHolder.GetCompareMangerInstance(),
-                _fullScreenDataAdapter, this, new Toolbar(), _currentDocIndex, false);
+                _fullScreenDataAdapter, this, new Welletec.Pilot.XpsRender.Viewer.Toolbar(), _currentDocIndex, false);
             
             _toolbar.InitToolbar(this);
 

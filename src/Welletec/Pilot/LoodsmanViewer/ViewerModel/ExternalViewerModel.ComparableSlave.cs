@@ -85,7 +85,7 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             // object keeps.
             var compareManagerHolder = new CompareManagerHolder();
              XpsPreviewModel = new ComparableXpsPreviewModel(annotationHandler, signatureHandler, printManager, printerDialogFactory, this, compareManagerHolder.GetCompareMangerInstance(),
-                _fullScreenDataAdapter, this, new Toolbar(), _currentDocumnetIndex, true);
+                _fullScreenDataAdapter, this, new Welletec.Pilot.XpsRender.Viewer.Toolbar(), _currentDocumnetIndex, true);
             XpsPreviewModel.SelectedTabIndex = 2;
         }
         

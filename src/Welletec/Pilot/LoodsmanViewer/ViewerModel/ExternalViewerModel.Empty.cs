@@ -68,7 +68,7 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             // The preview model is created with a null printer dialog factory and gets fresh
             // handlers that are not shared with anything else.
             XpsPreviewModel = new XpsPreviewModel(new AnnotationHandler(), new SignatureHandler(), new PrintManager(), null,
-                                                           this, new Toolbar());
+                                                           this, new Welletec.Pilot.XpsRender.Viewer.Toolbar());
         }
         #endregion
         #endregion

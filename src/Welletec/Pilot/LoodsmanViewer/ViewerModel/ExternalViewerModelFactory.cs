@@ -16,9 +16,9 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             switch (type)
             {
                 case LoodsmanPreviewType.NormalPreview:
-                    return new ExternalViewerNormalModel(modelWorker, new Toolbar());
+                    return new ExternalViewerNormalModel(modelWorker, new Welletec.Pilot.XpsRender.Viewer.Toolbar());
                 case LoodsmanPreviewType.FullscreenMasterPreview:
-                    return new ExternalViewerComparableMasterModel(modelWorker, fullScreenDataAdapterHolder, new Toolbar());
+                    return new ExternalViewerComparableMasterModel(modelWorker, fullScreenDataAdapterHolder, new Welletec.Pilot.XpsRender.Viewer.Toolbar());
                 case LoodsmanPreviewType.FullscreenSlavePreview:
                     // The slave receives no toolbar, since its InitToolbar does nothing.
                     return new ExternalViewerComparableSlaveModel(modelWorker, fullScreenDataAdapterHolder);

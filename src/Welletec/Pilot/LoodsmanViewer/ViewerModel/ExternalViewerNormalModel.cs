@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows.Input;
 using Welletec.Pilot.LoodsmanViewer.Annotations;
-using Welletec.Pilot.VisualElements.Commands;
 using Welletec.Pilot.VisualElements.Themes;
 using Welletec.Pilot.VisualElements.Tools;
 using Welletec.Pilot.XpsRender;

@@ -1,0 +1,38 @@
+// Stand-in for the maker's printing part (Welletec.Pilot.XpsRender.Printer): the print dialog
+// and its model keep what they are given; printing itself is not done here.
+using System.IO;
+using System.Windows;
+using Welletec.Pilot.XpsRender.Viewer;
+
+namespace Welletec.Pilot.XpsRender.Printer
+{
+    public class PrintManager
+    {
+    }
+
+    public interface IPrintDialogFactory
+    {
+        Window CreateView(IDocumentViewer documentViewer);
+    }
+
+    public class CustomPrintDialogViewModel
+    {
+        public CustomPrintDialogViewModel(IDocumentViewer documentViewer, Stream document, object lockObject)
+        {
+            DocumentViewer = documentViewer;
+            Document = document;
+        }
+
+        public IDocumentViewer DocumentViewer { get; private set; }
+        public Stream Document { get; private set; }
+    }
+
+    public class CustomPrintDialogView : Window
+    {
+        public CustomPrintDialogViewModel ViewModel
+        {
+            get { return DataContext as CustomPrintDialogViewModel; }
+            set { DataContext = value; }
+        }
+    }
+}
