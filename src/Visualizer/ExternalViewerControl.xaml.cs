@@ -1,8 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Windows.Threading;
-using Welletec.Pilot.VisualElements.Themes;
-using Welletec.Pilot.VisualElements.Tools;
 using Welletec.Pilot.LoodsmanViewer;
 using Welletec.Pilot.LoodsmanViewer.Tools;
 using Welletec.Pilot.LoodsmanViewer.ViewerModel;
@@ -23,19 +19,12 @@ namespace Visualizer
     public partial class ExternalViewerControl : VisualPlugin, IViewerControl
     {
         private readonly IExternalViewerModelFactory _modelFactory = new ExternalViewerModelFactory();
+        private readonly IDialogService _dialogService;
         private IModelWorker _modelWorker;
-
-        private static IDialogService _dialogService;
 
         public ExternalViewerControl()
         {
-            var color = System.Windows.Media.Color.FromArgb(255, 0x53, 0xB8, 0x72);
-            ColorScheme.Initialize(color);
-
-            LayoutSerializer.SetApplicationSettingsSerializer(new SettingsSerializer(new SettingsStoreFactory(null), new List<Type>(), "ExternalViewer"));
-
-            _dialogService = new DialogService();
-            Dispatcher.UnhandledException += ShowException;
+            _dialogService = VisualPluginSetup.Initialize(Dispatcher);
             InitializeComponent();
 
             ViewModel = _modelFactory.GetEmptyDocumentView();
@@ -75,12 +64,6 @@ namespace Visualizer
         public ISignature GetSignature(int index)
         {
             return _modelWorker.GetSignature(index);
-        }
-
-        private void ShowException(object sender, DispatcherUnhandledExceptionEventArgs e)
-        {
-            e.Handled = true;
-            _dialogService.ShowException(e.Exception);
         }
     }
 }

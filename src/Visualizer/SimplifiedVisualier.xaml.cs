@@ -30,15 +30,7 @@ namespace Visualizer
         /// </summary>
         public SimplifiedVisualier()
         {
-            var color = System.Windows.Media.Color.FromArgb(255, 0x53, 0xB8, 0x72);
-            ColorScheme.Initialize(color);
-
-            LayoutSerializer.SetApplicationSettingsSerializer(new SettingsSerializer(new SettingsStoreFactory(null), new List<Type>(), "ExternalViewer"));
-
-            _dialogService = new DialogService();
-            // Marks dispatcher exceptions as handled and shows them in a dialog, so one failure
-            // does not end the host process.
-            Dispatcher.UnhandledException += ShowException;
+            _dialogService = VisualPluginSetup.Initialize(Dispatcher);
             InitializeComponent();
 
             // Must run after InitializeComponent, because it reads the xpsRenderView field created
@@ -58,12 +50,6 @@ namespace Visualizer
         public void Clear()
         {
             _viewModel.Clear();
-        }
-
-        private void ShowException(object sender, DispatcherUnhandledExceptionEventArgs e)
-        {
-            e.Handled = true;
-            _dialogService.ShowException(e.Exception);
         }
 
         /// <summary>

@@ -23,6 +23,10 @@ namespace Welletec.Pilot.XpsRender.External
         /// <summary>The element the text holds, or null where it is no XML.</summary>
         public static XElement TryParseXml(string text)
         {
+            if (string.IsNullOrEmpty(text))
+            {
+                return null;
+            }
             try
             {
                 return XElement.Parse(text);
