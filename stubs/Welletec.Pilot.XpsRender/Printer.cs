@@ -19,12 +19,7 @@ namespace Welletec.Pilot.XpsRender.Printer
     {
         public CustomPrintDialogViewModel(IDocumentViewer documentViewer, Stream document, object lockObject)
         {
-            DocumentViewer = documentViewer;
-            Document = document;
         }
-
-        public IDocumentViewer DocumentViewer { get; private set; }
-        public Stream Document { get; private set; }
     }
 
     public class CustomPrintDialogView : Window

@@ -86,10 +86,8 @@ namespace Welletec.Pilot.XpsRender.Viewer
     {
         public AnnotationViewModel(AnnotationHandler annotationHandler, EmptyLoadingChanger loadingChanger)
         {
-            AnnotationHandler = annotationHandler;
         }
 
-        public AnnotationHandler AnnotationHandler { get; private set; }
         public virtual bool HasAnnotations { get { return false; } }
         public virtual bool AnnotationsVisible { get { return true; } }
         public virtual bool IsAnnotationServiceStarted { get { return false; } }
@@ -103,10 +101,8 @@ namespace Welletec.Pilot.XpsRender.Viewer
     {
         public SignatureViewModel(SignatureHandler signatureHandler, EmptyLoadingChanger loadingChanger)
         {
-            SignatureHandler = signatureHandler;
         }
 
-        public SignatureHandler SignatureHandler { get; private set; }
         public virtual bool IsReadOnly { get { return true; } }
 
         public virtual bool IsSigned()
@@ -180,8 +176,8 @@ namespace Welletec.Pilot.XpsRender.Viewer
     }
 
     /// <summary>
-    /// The render part: keeps the loaded document, the toolbar buttons and the info shown, and
-    /// tells its listeners when a document has loaded.
+    /// The render part: keeps the loaded document and tells its listeners when a document has
+    /// loaded. Toolbar, info and progress are display, which the stand-in does not show.
     /// </summary>
     public class XpsRenderViewModel : PropertyChangedBase, IXpsRenderViewModel, IPreviewModel
     {
@@ -191,7 +187,6 @@ namespace Welletec.Pilot.XpsRender.Viewer
 
         public XpsRenderViewModel(IPrintDialogFactory printDialogFactory, PrintManager printManager, IRenderHostApp hostApp, IToolbar toolbar)
         {
-            ToolbarButtons = new ObservableCollection<Control>();
             IsRotationAllowed = true;
         }
 
@@ -204,10 +199,7 @@ namespace Welletec.Pilot.XpsRender.Viewer
         public IAnnotationViewModel AnnotationViewModel { get; set; }
         public ISignatureViewModel SignatureViewModel { get; set; }
         public int SelectedTabIndex { get; set; }
-        public ObservableCollection<Control> ToolbarButtons { get; private set; }
         public MemoryStream Document { get; private set; }
-        public UIElement Info { get; private set; }
-        public IRotationSaver RotationSaver { get; private set; }
         public bool IsRotationAllowed { get; set; }
 
         public double Zoom
@@ -255,9 +247,9 @@ namespace Welletec.Pilot.XpsRender.Viewer
             NotifyOfPropertyChange(() => Document);
         }
 
+        /// <summary>The saver is called when a page is rotated; the stand-in rotates nothing.</summary>
         public void SetRotationSaver(IRotationSaver rotationSaver)
         {
-            RotationSaver = rotationSaver;
         }
 
         public void AddUpdateMask(EUpdateFlag flag)
@@ -266,12 +258,10 @@ namespace Welletec.Pilot.XpsRender.Viewer
 
         public void AddToolbarButton(Control button, bool isRight)
         {
-            ToolbarButtons.Add(button);
         }
 
         public void AddToolbarButtonPrelast(Control button)
         {
-            ToolbarButtons.Insert(Math.Max(0, ToolbarButtons.Count - 1), button);
         }
 
         public AdornerLayer GetAdornerLayer(AdornerLayerType type)
@@ -293,13 +283,10 @@ namespace Welletec.Pilot.XpsRender.Viewer
 
         public void ShowInfo(UIElement info)
         {
-            Info = info;
-            NotifyOfPropertyChange(() => Info);
         }
 
         public void HideInfo()
         {
-            ShowInfo(null);
         }
 
         public MemoryStream GetXpsStreamCopy()
@@ -309,7 +296,8 @@ namespace Welletec.Pilot.XpsRender.Viewer
     }
 
     /// <summary>
-    /// A render part with the annotation and signature parts beside it, and the tabs a host adds.
+    /// A render part with the annotation and signature parts beside it. The tabs a host adds are
+    /// display, which the stand-in does not show.
     /// </summary>
     public class XpsPreviewModel : PropertyChangedBase, IPreviewModel
     {
@@ -319,18 +307,15 @@ namespace Welletec.Pilot.XpsRender.Viewer
             XpsRenderViewModel = new XpsRenderViewModel(printDialogFactory, printManager, hostApp, toolbar);
             AnnotationViewModel = new AnnotationViewModel(annotationHandler, new EmptyLoadingChanger());
             SignatureViewModel = new SignatureViewModel(signatureHandler, new EmptyLoadingChanger());
-            Tabs = new ObservableCollection<object>();
         }
 
         public XpsRenderViewModel XpsRenderViewModel { get; private set; }
         public IAnnotationViewModel AnnotationViewModel { get; set; }
         public ISignatureViewModel SignatureViewModel { get; set; }
-        public ObservableCollection<object> Tabs { get; private set; }
         public virtual int SelectedTabIndex { get; set; }
 
         public void AddTab(object tab)
         {
-            Tabs.Add(tab);
         }
 
         public virtual void LoadSettings()

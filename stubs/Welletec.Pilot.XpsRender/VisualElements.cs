@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
-using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -50,11 +49,11 @@ namespace Welletec.Pilot.VisualElements.Tools
         }
     }
 
-    /// <summary>Keeps the settings saved in this process and gives them back on restore.</summary>
+    /// <summary>
+    /// Saves and restores settings. The stand-in renderer asks for neither, so nothing is stored.
+    /// </summary>
     public class SettingsSerializer
     {
-        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
-
         public SettingsSerializer(SettingsStoreFactory storeFactory, List<Type> knownTypes, string applicationName)
         {
         }
@@ -63,23 +62,10 @@ namespace Welletec.Pilot.VisualElements.Tools
 
         public void Save(ISupportSettingsSerialization settings)
         {
-            foreach (var property in SerializableProperties(settings))
-                _values[settings.UniqueName + "." + property.Name] = property.GetValue(settings);
         }
 
         public void Restore(ISupportSettingsSerialization settings)
         {
-            object value;
-            foreach (var property in SerializableProperties(settings))
-                if (_values.TryGetValue(settings.UniqueName + "." + property.Name, out value))
-                    property.SetValue(settings, value);
-        }
-
-        private static IEnumerable<PropertyInfo> SerializableProperties(object settings)
-        {
-            foreach (var property in settings.GetType().GetProperties())
-                if (property.IsDefined(typeof(SerializableSettingAttribute), true))
-                    yield return property;
         }
     }
 
@@ -144,7 +130,7 @@ namespace Welletec.Pilot.VisualElements.Dialogs
 
     public class ExceptionDialogViewModelBuilder
     {
-        public ExceptionDialogViewModelBuilder(Assembly assembly)
+        public ExceptionDialogViewModelBuilder(System.Reflection.Assembly assembly)
         {
         }
 
