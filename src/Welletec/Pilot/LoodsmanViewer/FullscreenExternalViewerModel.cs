@@ -82,12 +82,12 @@ namespace Welletec.Pilot.LoodsmanViewer
         private void OnToggleCompareMode(object sender, PreviousVersionEventArgs e)
         {
             IsCompareMode = e.FilePath != null;
-            if (IsCompareMode)
-            {
-                SlaveModel.LoadPreviosVersion(e.FilePath, _masterModel.CurrentDocIndex);
-            }
+            OnDocChange(sender, e);
         }
 
+        /// <summary>
+        /// While comparing, the slave follows to the previous version of the master's document.
+        /// </summary>
         private void OnDocChange(object sender, PreviousVersionEventArgs e)
         {
             if (IsCompareMode)
