@@ -229,9 +229,14 @@ namespace Welletec.Pilot.XpsRender.Viewer
             get { return _scrollViewer ?? (_scrollViewer = new ScrollViewer()); }
         }
 
-        /// <summary>Keeps a copy of the stream, so the caller may close it after the call.</summary>
+        /// <summary>
+        /// Keeps a copy of the whole stream, so the caller may close it after the call; a seekable
+        /// stream is rewound first.
+        /// </summary>
         public void Load(Stream stream)
         {
+            if (stream.CanSeek)
+                stream.Position = 0;
             var document = new MemoryStream();
             stream.CopyTo(document);
             Document = document;

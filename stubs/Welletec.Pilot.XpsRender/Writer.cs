@@ -10,14 +10,6 @@ using System.Xml.Linq;
 
 namespace Welletec.Pilot.XpsRender.External
 {
-    public static class SignatureUtils
-    {
-        public static bool HasSignature(Stream stream)
-        {
-            return false;
-        }
-    }
-
     public class XpsWriter
     {
         /// <summary>The element the text holds, or null where it is no XML.</summary>
