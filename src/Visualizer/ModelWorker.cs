@@ -48,9 +48,12 @@ namespace Visualizer
 
         /// <summary>
         /// Builds the model's preview anew with new handlers; that preview becomes the current one.
+        /// The preview it replaces is cleared, so its document leaves any comparison.
         /// </summary>
         public void Reload(IExternalViewerModel externalViewer)
         {
+            if (_currentPreview != null)
+                _currentPreview.Clear();
             _annotationHandler = new AnnotationHandler();
             _signatureHandler = new SignatureHandler();
             var printerDialogFactory = new PrinterDialogFactory(new IntPtr(LoodsmanHandler.GetWindowHandle()));

@@ -21,7 +21,7 @@ namespace Visualizer
         public void SaveRotation(Stream rotatedStream)
         {
             // Every started session ends in either FinishSaveFile or CancelSaveFile. An exception
-            // while writing cancels the session and is not rethrown.
+            // while writing cancels the session and is rethrown.
             _loodsman.StartSaveFile();
             try
             {
@@ -36,6 +36,7 @@ namespace Visualizer
             catch (System.Exception)
             {
                 _loodsman.CancelSaveFile();
+                throw;
             }
         }
     }

@@ -24,12 +24,12 @@ namespace Visualizer.Tests
         }
 
         [Fact]
-        public void FailedRotationWriteCancelsInsteadOfFinishing()
+        public void FailedRotationWriteCancelsInsteadOfFinishingAndReportsTheFailure()
         {
             var api = new FakeLoodsmanApi();
             var saver = new RotatorSaver(Path.Combine(Path.GetTempPath(), "missing-folder", "a.xps"), new LoodsmanAdapter(api));
 
-            saver.SaveRotation(new MemoryStream(new byte[] { 1 }));
+            Assert.Throws<DirectoryNotFoundException>(() => saver.SaveRotation(new MemoryStream(new byte[] { 1 })));
 
             Assert.Equal(new[] { "Start", "Cancel" }, api.Calls);
         }

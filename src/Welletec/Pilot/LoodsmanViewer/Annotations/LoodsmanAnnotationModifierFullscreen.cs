@@ -14,7 +14,8 @@ namespace Welletec.Pilot.LoodsmanViewer.Annotations
 {
     /// <summary>
     /// Writes annotations straight into the XPS file. Each write runs under the shared lock and is
-    /// bracketed by the adapter's start and finish calls for the current document.
+    /// bracketed by the adapter's start call and its finish call, or its cancel call when the write
+    /// fails, for the current document.
     /// </summary>
     class LoodsmanAnnotationModifierFullscreen : IAnnotationModifier
     {
@@ -49,24 +50,32 @@ namespace Welletec.Pilot.LoodsmanViewer.Annotations
                 // The index is read once, so start and finish always refer to the same document.
                 var docIndex = _masterModel.CurrentDocIndex;
                 _fullScreenDataAdapter.StartSaveFile(docIndex);
-                using (var doc = new XpsDocument(_filePath, FileAccess.ReadWrite))
+                try
                 {
-                    // The store works on the package that the XpsDocument registered under its
-                    // URI. Both are disposed before FinishSaveFile, so the file is closed by then.
-                    using (var annotationsStore = new AnnotationsStore(PackageStore.GetPackage(new Uri(doc.Uri.AbsoluteUri, UriKind.Absolute))))
+                    using (var doc = new XpsDocument(_filePath, FileAccess.ReadWrite))
                     {
-                        foreach (var annotation in annotations)
+                        // The store works on the package that the XpsDocument registered under its
+                        // URI. Both are disposed before FinishSaveFile, so the file is closed by then.
+                        using (var annotationsStore = new AnnotationsStore(PackageStore.GetPackage(new Uri(doc.Uri.AbsoluteUri, UriKind.Absolute))))
                         {
-                            bool resetAnnotationsVisualization = true;
-                            // An annotation already in the store is removed first, so saving
-                            // replaces it instead of adding a second copy.
-                            if (annotationsStore.GetAnnotation(annotation) != null)
+                            foreach (var annotation in annotations)
                             {
-                                annotationsStore.DeleteAnnotation(annotation, resetAnnotationsVisualization);
+                                bool resetAnnotationsVisualization = true;
+                                // An annotation already in the store is removed first, so saving
+                                // replaces it instead of adding a second copy.
+                                if (annotationsStore.GetAnnotation(annotation) != null)
+                                {
+                                    annotationsStore.DeleteAnnotation(annotation, resetAnnotationsVisualization);
+                                }
+                                annotationsStore.AddAnnotation(annotation, resetAnnotationsVisualization);
                             }
-                            annotationsStore.AddAnnotation(annotation, resetAnnotationsVisualization);
                         }
                     }
+                }
+                catch (Exception)
+                {
+                    _fullScreenDataAdapter.CancelSaveFile(docIndex);
+                    throw;
                 }
                 _fullScreenDataAdapter.FinishSaveFile(docIndex);
             }
@@ -77,14 +86,22 @@ namespace Welletec.Pilot.LoodsmanViewer.Annotations
             {
                 var docIndex = _masterModel.CurrentDocIndex;
                 _fullScreenDataAdapter.StartSaveFile(docIndex);
-                // Deleting opens the package directly, without an XpsDocument.
-                using (var fs = Package.Open(_filePath, FileMode.Open, FileAccess.ReadWrite))
+                try
                 {
-                    using (var annotationsStore = new AnnotationsStore(fs))
+                    // Deleting opens the package directly, without an XpsDocument.
+                    using (var fs = Package.Open(_filePath, FileMode.Open, FileAccess.ReadWrite))
                     {
-                        bool ResetAnnotationsVisualization = true;
-                        annotationsStore.DeleteAnnotation(annotation, ResetAnnotationsVisualization);
+                        using (var annotationsStore = new AnnotationsStore(fs))
+                        {
+                            bool ResetAnnotationsVisualization = true;
+                            annotationsStore.DeleteAnnotation(annotation, ResetAnnotationsVisualization);
+                        }
                     }
+                }
+                catch (Exception)
+                {
+                    _fullScreenDataAdapter.CancelSaveFile(docIndex);
+                    throw;
                 }
                 _fullScreenDataAdapter.FinishSaveFile(docIndex);
             }

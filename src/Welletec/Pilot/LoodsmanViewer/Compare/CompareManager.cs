@@ -41,7 +41,7 @@ namespace Welletec.Pilot.LoodsmanViewer.Compare
             _compareBackgroundWorker = new BackgroundWorker { WorkerSupportsCancellation = true };
             _documentsInComparing = new List<IComparableRenderAdapter>(2);
 
-            _compareBackgroundWorker.DoWork += (sender, args) => Compare();
+            _compareBackgroundWorker.DoWork += (sender, args) => Compare((List<IComparableRenderAdapter>)args.Argument);
             _compareBackgroundWorker.RunWorkerCompleted += (sender, args) => EndCompareProcess();
             _compareWorker = new CompareWorker(pageAnalyser);
         }
@@ -88,8 +88,8 @@ namespace Welletec.Pilot.LoodsmanViewer.Compare
                 document.StartComparison(IsAuto);
             }
 
-            if (IsAuto)
-                _compareBackgroundWorker.RunWorkerAsync();
+            if (IsAuto && !_compareBackgroundWorker.IsBusy)
+                _compareBackgroundWorker.RunWorkerAsync(new List<IComparableRenderAdapter>(_documentsInComparing));
         }
 
         public void RemoveAdornersFromDocs()
@@ -137,12 +137,18 @@ namespace Welletec.Pilot.LoodsmanViewer.Compare
             return false;
         }
 
+        /// <summary>
+        /// Runs only on two documents and only when no comparison is running.
+        /// </summary>
         private void StartAutoCompare()
         {
+            if (_documentsInComparing.Count != 2 || _compareBackgroundWorker.IsBusy)
+                return;
+
             foreach (var document in _documentsInComparing)
                 document.StartComparison(true);
 
-            _compareBackgroundWorker.RunWorkerAsync();
+            _compareBackgroundWorker.RunWorkerAsync(new List<IComparableRenderAdapter>(_documentsInComparing));
         }
 
         private void EndCompareProcess()
@@ -164,9 +170,13 @@ namespace Welletec.Pilot.LoodsmanViewer.Compare
             _compareWorker.SynchronizeZoom(sender as IComparableRenderAdapter, _documentsInComparing, e);
         }
 
-        private void Compare()
+        /// <summary>
+        /// Works on the copy of the list made when the comparison started, since the list may
+        /// change on the UI thread meanwhile.
+        /// </summary>
+        private void Compare(List<IComparableRenderAdapter> documents)
         {
-            _compareWorker.Compare( _documentsInComparing, _compareBackgroundWorker, _exceptionInvoker);
+            _compareWorker.Compare(documents, _compareBackgroundWorker, _exceptionInvoker);
         }
     }
 }

@@ -70,9 +70,6 @@ namespace Welletec.Pilot.LoodsmanViewer.Compare
 
             private void OnDocumentLoaded(object sender, EventArgs e)
             {
-                // Handles just one load: unsubscribes itself, so later loads do not add the render
-                // again.
-                _renderViewModel.OnDocumentLoaded -= OnDocumentLoaded;
                 CompareManager.AddToCompare(CreateComparableRender());
             }
     }

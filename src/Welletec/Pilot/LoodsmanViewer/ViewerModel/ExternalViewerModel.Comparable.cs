@@ -275,14 +275,14 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
 
         /// <summary>
         /// The manager leaves compare mode first, then the worker is reloaded, then the current
-        /// file is reopened read-only.
+        /// file is reopened with its own read-only flag.
         /// </summary>
         public void ExitFromCompareMode()
         {
             CompareManager compareManager = _compareManagerHolder.GetCompareMangerInstance();
             compareManager.ExitFromCompareMode();
             _modelWorker.Reload(this);
-            OpenFile(_currentFileName, true);
+            OpenFile(_currentFileName, _isReadOnly);
         }
 
         private bool CanCompare()
@@ -408,7 +408,7 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
                 // does.
                 ExitFromCompareMode();
                 _modelWorker.Reload(this);
-                OpenFile(_currentFileName, true);
+                OpenFile(_currentFileName, _isReadOnly);
                 OnToggleCompareMode.Invoke(this, new PreviousVersionEventArgs());                
             }
             _compareModeToolbarButton.IsChecked = _isCompareMode;
