@@ -67,7 +67,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         #endregion
 
         #region Свойства
-        #region Properties
 
         public ICommand ToggleNavigationCommand { get; private set; }
 
@@ -118,10 +117,8 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             get { return XpsRenderType.ComparablePreview; }
         }
         #endregion
-        #endregion
 
         #region Конструктор
-        #region Constructor
 
         /// <summary>
         /// Reload is given this model, and the model's commands and preview are created later
@@ -139,10 +136,8 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             _modelWorker.Reload(this);
         }
         #endregion
-        #endregion
 
         #region Методы
-        #region Methods
         public Dispatcher GetDispatcher()
         {
             return _modelWorker.GetDispatcher();
@@ -422,7 +417,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         {
             _modelWorker.Load(stream);
         }
-        #endregion
         #endregion
     }
 }

@@ -29,7 +29,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         private readonly IFullScreenDataAdapter _fullScreenDataAdapter;
 
         #region Свойства
-        #region Properties
 
         /// <summary>
         /// This is passed to the preview model in InitModel and replaced by LoadPreviosVersion.
@@ -57,10 +56,8 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             get { return XpsRenderType.ComparablePreview; }
         }
         #endregion
-        #endregion
 
         #region Конструктор
-        #region Constructor
 
         
         public ExternalViewerComparableSlaveModel(IModelWorker modelWorker, IFullScreenDataAdapterHolder fullScreenDataAdapterHolder)
@@ -70,7 +67,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             _modelWorker.Reload(this);
         }
         #endregion
-        #endregion
 
         public IPreviewModel Preview
         {
@@ -78,7 +74,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         }
 
         #region Методы
-        #region Methods
         public void InitModel(AnnotationHandler annotationHandler, SignatureHandler signatureHandler, PrintManager printManager, PrinterDialogFactory printerDialogFactory, Dispatcher dispatcher)
         {
             // Unlike the master, each init creates a new compare manager holder that no other
@@ -197,7 +192,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
             }            
         }
 
-        #endregion
         #endregion
     }
 }

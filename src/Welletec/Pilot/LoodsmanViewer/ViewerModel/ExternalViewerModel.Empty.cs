@@ -29,7 +29,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         #endregion
 
         #region Свойства
-        #region Properties
         public ICommand ToggleNavigationCommand { get; private set; }
 
         public string ToggleListViewText { get; private set; }
@@ -50,7 +49,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         {
             get { return XpsRenderType.NoRender; }
         }
-        #endregion
 
         public IPreviewModel Preview
         {
@@ -61,7 +59,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         #endregion
 
         #region Конструктор
-        #region Constructor
         public ExternalViewerEmptyModel()
         {
 
@@ -71,10 +68,8 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
                                                            this, new Welletec.Pilot.XpsRender.Viewer.Toolbar());
         }
         #endregion
-        #endregion
 
         #region Методы
-        #region Methods
         public Dispatcher GetDispatcher()
         {
             return _dispatcher;
@@ -101,7 +96,6 @@ namespace Welletec.Pilot.LoodsmanViewer.ViewerModel
         public void Reload() { }
 
         public void ReloadHistory(int index) { }
-        #endregion
 
         #region Unnused methods
         public void RaiseToolbarButtonsCanExecute()
