@@ -4,8 +4,8 @@ using Visualizer.Tools;
 namespace Visualizer
 {
    /// <summary>
-   /// Sends save notifications to the fullscreen data adapter, tagged with the version shown by the
-   /// master model.
+   /// Sends save notifications to the fullscreen data adapter, tagged with the index of the document
+   /// shown by the master model.
    /// </summary>
    public  class FullscreenDocumentChangeListener : LoodsmanDocumentChangeListener
     {
@@ -21,29 +21,26 @@ namespace Visualizer
 
         protected override void StartSaveFile()
         {
-            // The version index is read on each call, so start and finish refer to the same
-            // version only if it does not change during the save.
-            var versionNumber = _masterModel.CurrentDocIndex;
-            _fullScreenDataAdapter.StartSaveFile(versionNumber);
+            // The document index is read on each call, so start and finish refer to the same
+            // document only if it does not change during the save.
+            _fullScreenDataAdapter.StartSaveFile(_masterModel.CurrentDocIndex);
         }
 
         protected override void FinishSignaturesSaving()
         {
-            var versionNumber = _masterModel.CurrentDocIndex;
-            _fullScreenDataAdapter.OnDocumentSigned(versionNumber);
-            _fullScreenDataAdapter.FinishSaveFile(versionNumber);
+            var docIndex = _masterModel.CurrentDocIndex;
+            _fullScreenDataAdapter.OnDocumentSigned(docIndex);
+            _fullScreenDataAdapter.FinishSaveFile(docIndex);
         }
 
         protected override void FinishDefinitionsSaving()
         {
-            var versionNumber = _masterModel.CurrentDocIndex;
-            _fullScreenDataAdapter.FinishSaveFile(versionNumber);
+            _fullScreenDataAdapter.FinishSaveFile(_masterModel.CurrentDocIndex);
         }
 
         protected  override void CancelSaveFile()
         {
-            var versionNumber = _masterModel.CurrentDocIndex;
-            _fullScreenDataAdapter.CancelSaveFile(versionNumber);
+            _fullScreenDataAdapter.CancelSaveFile(_masterModel.CurrentDocIndex);
         }
     }
 }
