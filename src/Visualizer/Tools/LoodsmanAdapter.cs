@@ -97,11 +97,11 @@ namespace Visualizer.Tools
             }
         }
 
-        public static void ApiCheck(bool res, IFullScreenData loodsmanApi)
+        public static void ApiCheck(bool res, IFullScreenData fullScreenData)
         {
             if (!res)
             {
-                throw new LoodsmanException(loodsmanApi.GetLastError());
+                throw new LoodsmanException(fullScreenData.GetLastError());
             }
         }
     }

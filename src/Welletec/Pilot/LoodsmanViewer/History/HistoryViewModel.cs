@@ -27,12 +27,12 @@ namespace Welletec.Pilot.LoodsmanViewer.History
         /// <summary>
         /// Replaces the contents in place, so the collection instance bound to the view is kept.
         /// </summary>
-        public void OnHistoryLoaded(Collection<HistoryItem> signatures)
+        public void OnHistoryLoaded(Collection<HistoryItem> historyItems)
         {
             HistoryCollection.Clear();
-            foreach (var signatureInfoModel in signatures)
+            foreach (var historyItem in historyItems)
             {
-                HistoryCollection.Add(signatureInfoModel);
+                HistoryCollection.Add(historyItem);
             }
         }
 
