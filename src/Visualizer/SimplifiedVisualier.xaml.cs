@@ -119,7 +119,7 @@ namespace Visualizer
             // A zero IntPtr is passed to the print dialog factory, so print dialogs get no owner
             // window.
             XpsRenderModel = new Welletec.Pilot.XpsRender.Viewer.XpsRenderViewModel(
-                new Tools.PrinterDialogFactory(new IntPtr(0)), _printerManager, this,
+                new Tools.PrinterDialogFactory(IntPtr.Zero), _printerManager, this,
                 new Welletec.Pilot.XpsRender.Viewer.Toolbar());
             XpsRenderModel.AnnotationViewModel = new Welletec.Pilot.LoodsmanViewer.Annotations.EditModeAnnotationViewModel();
             XpsRenderModel.SignatureViewModel = new Welletec.Pilot.LoodsmanViewer.Signatures.EditModeSignatureViewModel();

@@ -39,13 +39,12 @@ namespace Visualizer.Signatures
                 userFio = user.GetLogin();
             // SpotId uses the same login-to-Guid mapping as LoodsmanSignatureProxy.CanSign, so
             // only that user passes the check for this spot.
-            var def = new XpsSignatureDefinition()
+            return new XpsSignatureDefinition()
             {
                 Intent = user.GetRole(),
                 SpotId = userId,
                 RequestedSigner = userFio
             };
-            return def;
         }
     }
 }

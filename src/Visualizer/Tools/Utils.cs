@@ -13,11 +13,9 @@ namespace Visualizer.Tools
         {
             int hashedLogin = login.GetHashCode();
 
-            ushort b = (ushort)(hashedLogin & 0xffff);
-            ushort c = (ushort)((hashedLogin >> 16) & 0xffff);
-            Guid userId = new Guid(0xffffffff, c, b, 0, 0, 0, 0, 0, 0, 0, 0);
-
-            return userId;
+            ushort lowBits = (ushort)(hashedLogin & 0xffff);
+            ushort highBits = (ushort)((hashedLogin >> 16) & 0xffff);
+            return new Guid(0xffffffff, highBits, lowBits, 0, 0, 0, 0, 0, 0, 0, 0);
         }
     }
 }
