@@ -152,7 +152,7 @@ namespace Visualizer
     {
         private string _lastError = string.Empty;
 
-        private ISimplifiedViewerControl PluginInstance
+        private new ISimplifiedViewerControl PluginInstance
         {
             get { return base.PluginInstance as ISimplifiedViewerControl; }
         }

@@ -93,8 +93,8 @@ namespace Welletec.Pilot.LoodsmanViewer.Annotations
                     {
                         using (var annotationsStore = new AnnotationsStore(fs))
                         {
-                            bool ResetAnnotationsVisualization = true;
-                            annotationsStore.DeleteAnnotation(annotation, ResetAnnotationsVisualization);
+                            bool resetAnnotationsVisualization = true;
+                            annotationsStore.DeleteAnnotation(annotation, resetAnnotationsVisualization);
                         }
                     }
                 }

@@ -191,12 +191,12 @@ namespace Welletec.Pilot.LoodsmanViewer.Compare
             }
         }
 
-        private void OnHorizontalScrollSizeChanged( object sender, SizeChangedEventArgs scrollChangedEventArgs)
+        private void OnHorizontalScrollSizeChanged( object sender, SizeChangedEventArgs sizeChangedEventArgs)
         {
             var scrollBar = sender as ScrollBar;
             if (scrollBar != null)
             {
-                scrollBar.ViewportSize = scrollChangedEventArgs.NewSize.Width;
+                scrollBar.ViewportSize = sizeChangedEventArgs.NewSize.Width;
                 _drawer.DrawDifferenceOnHorizontalScrollbar(scrollBar, Viewer.GetDocumentWidth());
             }
         }
